@@ -59,16 +59,18 @@ public class ReflectTest2 : MonoBehaviour
             points = new List<Vector3>();
             points.Add(transform.position);
 
-            // this.dist is never reduced inside this loop. It stops only when a cast misses, and
-            // otherwise it can keep going.
-            for (RaycastHit2D hit; (this.dist > 0 && (hit = Physics2D.CircleCast(from, radius, dir, this.dist, lm)).collider != null);)
+            // As in Reflect, each hit subtracts the distance travelled from what is left of the
+            // charge, so the loop ends when a cast misses or nothing is left.
+            float ligneLength = this.dist;
+            for (RaycastHit2D hit; (ligneLength > 0 && (hit = Physics2D.CircleCast(from, radius, dir, ligneLength, lm)).collider != null);)
             {
                 points.Add(useCentroids || Input.GetKey(KeyCode.Space) ? hit.centroid : hit.point);
                 dir = Vector2.Reflect(dir, hit.normal);
 
+                ligneLength -= ((Vector2)from - hit.centroid).magnitude;
                 from = hit.centroid + hit.normal * 0.01f;
             }
-            points.Add(points[points.Count - 1] + dir * this.dist);
+            points.Add(points[points.Count - 1] + dir * ligneLength);
         }
 
         if (Input.GetKeyUp(KeyCode.Space) && !isMoving)
