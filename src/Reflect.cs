@@ -43,7 +43,8 @@ public class Reflect : MonoBehaviour
 
     void Update()
     {
-        MousePlayer();
+        if (Input.touchCount > 0) TactilePlayer();
+        else MousePlayer();
     }
     public bool isMoving;
     public float stamp;
