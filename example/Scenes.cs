@@ -151,6 +151,7 @@ public static class Scenes
             shake._cam.Add(virtualCamera.AddComponent<CinemachineVirtualCamera>());
         }
         Joystick joystick = Add<Joystick>("Joystick");
+        joystick.gameObject.SetActive(false); // shown when the pause menu closes
         GameManager manager = Add<GameManager>("GameManager");
         manager._joystick = joystick.gameObject;
         manager._virtualCams = shake._cam;
@@ -194,7 +195,9 @@ public static class Scenes
 
         PlayerFXManager fx = player.AddComponent<PlayerFXManager>();
         fx.reflect = reflect;
-        Engine.Set(fx, "_canalisationParticle", Make("Canalisation", parent: player));
+        GameObject canalisation = Make("Canalisation", parent: player);
+        canalisation.SetActive(false);
+        Engine.Set(fx, "_canalisationParticle", canalisation);
         for (int i = 0; i < 5; i++) Make("Particles" + i, parent: player).AddComponent<ParticleSystem>();
         foreach (string sound in new[] { "charge", "chargeLoop", "startDash", "dash" }) Engine.Set(fx, sound, Sound(player));
         PlayerCollisionController collision = player.AddComponent<PlayerCollisionController>();
