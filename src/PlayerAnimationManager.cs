@@ -58,11 +58,12 @@ public class PlayerAnimationManager : MonoBehaviour
         {
             PlayerFade();
             // This branch repeats every frame while _isAppear is false, so Respawn is started
-            // again on each of those frames until one of them sets _isAppear.
-            StartCoroutine(Respawn());
+            // only when none is running.
+            if (!isRespawning) StartCoroutine(Respawn());
         }
     }
     bool isFristSpawn = true;
+    bool isRespawning;
     public void PlayerAppear()
     {
         // The target is 1.1 rather than 1 so that SmoothDamp's slowing approach still crosses full
@@ -133,6 +134,7 @@ public class PlayerAnimationManager : MonoBehaviour
     /// </summary>
     IEnumerator Respawn()
     {
+        isRespawning = true;
         gameObject.GetComponent<Reflect>().enabled = false;
         _trail.enabled = false;
 
@@ -149,6 +151,7 @@ public class PlayerAnimationManager : MonoBehaviour
         yield return new WaitForSeconds(2f);
 
         gameObject.GetComponent<Reflect>().enabled = true;
+        isRespawning = false;
     }
 
     /// <summary>

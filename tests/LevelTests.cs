@@ -127,6 +127,8 @@ public class LevelTests : GameTest
         Assert.Equal(0, runes.lifeStock);
         shot.SendMessage("OnParticleCollision", player);
         Assert.Equal(-1, runes.lifeStock);
+        Engine.Frame(1 / 60f); // a second death soon after a respawn: nothing left over brings the player back
+        Assert.False(Find<PlayerAnimationManager>("Player")._isAppear);
         Engine.Run(1.6f);
         Assert.True(Find<BackMenu>("Transition").DeathTitle.activeSelf);
         Engine.Run(4);
