@@ -16,12 +16,12 @@ public class MusicController : MonoBehaviour
     // Update est appelé une fois par frame
     void Update()
     {
-        // A new coroutine starts on every frame of states 0 and 2, and each one increments
-        // fadeState, so the state steps past 1 and 3 quickly after the first 2 s.
+        // States 0 and 2 each start one wait, which moves on to the next state unless the state
+        // was changed meanwhile.
         if (fadeState == 0)
         {
             music.volume = Mathf.SmoothDamp(music.volume, 1, ref velocity, 1f);
-            StartCoroutine(WaitForIncr(2));
+            if (waitingState != fadeState) StartCoroutine(WaitForIncr(2));
             
 
         }   
@@ -30,14 +30,16 @@ public class MusicController : MonoBehaviour
             // Shares velocity with the fade-in, so the fade-out starts with its leftover velocity.
             music.volume = Mathf.SmoothDamp(music.volume, 0, ref velocity, 1f);
 
-            StartCoroutine(WaitForIncr(2));
+            if (waitingState != fadeState) StartCoroutine(WaitForIncr(2));
 
         }
 
     }
+    int waitingState = -1;
     System.Collections.IEnumerator WaitForIncr(int value)
     {
+        int state = waitingState = fadeState;
         yield return new WaitForSeconds(value);
-        fadeState++;
+        if (fadeState == state) fadeState++;
     }
 }

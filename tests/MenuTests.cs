@@ -133,9 +133,15 @@ public class MenuTests : GameTest
         MusicController music = Find<MusicController>("Music");
         float volume = music.music.volume;
         Assert.InRange(volume, 0.3f, 0.99f);
+        Engine.Run(1.5f);
+        Assert.Equal(1, music.fadeState); // faded in, and held
+        volume = music.music.volume;
         music.fadeState = 2;
-        Engine.Run(0.5f);
+        Engine.Run(1.9f);
         Assert.True(music.music.volume < volume);
+        Assert.Equal(2, music.fadeState);
+        Engine.Run(0.2f);
+        Assert.Equal(3, music.fadeState);
     }
 
     [Fact]
