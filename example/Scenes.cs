@@ -202,6 +202,7 @@ public static class Scenes
         foreach (string sound in new[] { "charge", "chargeLoop", "startDash", "dash" }) Engine.Set(fx, sound, Sound(player));
         PlayerCollisionController collision = player.AddComponent<PlayerCollisionController>();
         collision._player = new[] { player };
+        collision._layerMask = 1 | 1 << TriggerLayer;
         collision._screenShake = shake;
         collision._fragileWallAudio = Sound(player);
         Respawn respawn = player.AddComponent<Respawn>();

@@ -31,7 +31,7 @@ public class PlayerCollisionController : MonoBehaviour
     public void LateUpdate()
     {
         // Casting with a zero direction acts as an overlap test of radius 0.4 around the player.
-        RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 0.4f, Vector2.zero, (int)_layerMask);
+        RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 0.4f, Vector2.zero, Mathf.Infinity, _layerMask);
 
         List<TriggerPlayer> inCollisionTemp = new List<TriggerPlayer>();
         List<FragileWall> destructiblesTemp = new List<FragileWall>();

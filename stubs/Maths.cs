@@ -151,6 +151,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
+
         // Critically damped, on Time.deltaTime; it never passes the target.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {

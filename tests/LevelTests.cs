@@ -20,15 +20,19 @@ public class LevelTests : GameTest
     public void TriggerWithinReachGetsEnterThenWhileInThenExit()
     {
         GameObject player = new GameObject("Player");
-        player.AddComponent<PlayerCollisionController>();
+        player.AddComponent<PlayerCollisionController>()._layerMask = 1;
         GameObject zone = new GameObject("Zone");
         zone.AddComponent<BoxCollider2D>();
         Recorder recorder = zone.AddComponent<Recorder>();
+        GameObject otherLayer = new GameObject("OtherLayer") { layer = 8 };
+        otherLayer.AddComponent<BoxCollider2D>();
+        Recorder outOfMask = otherLayer.AddComponent<Recorder>();
         Touch(0.95f, 0); // 0.45 from the box: out of reach
         Assert.Empty(recorder.calls);
         Touch(0.85f, 0, 2 / 60f);
         Touch(3, 0);
         Assert.Equal(new[] { "enter", "in", "exit" }, recorder.calls);
+        Assert.Empty(outOfMask.calls);
     }
 
     [Fact]
