@@ -109,23 +109,20 @@ public class Reflect : MonoBehaviour
     }
 
     /// <summary>
-    /// Touch version of MousePlayer. It reacts only to exactly one finger.
+    /// Touch version of MousePlayer. It reacts only to exactly one finger, and not during a dash.
     /// </summary>
     public void TactilePlayer()
     {
-        if (Input.touchCount > 0 && Input.touchCount < 2)
+        if (Input.touchCount > 0 && Input.touchCount < 2 && !isMoving)
         {
             Touch mousePlayer = Input.GetTouch(0);
 
             if (mousePlayer.phase == TouchPhase.Began)
             {
-                if (mousePlayer.deltaPosition.magnitude > 0.8f)
-                {
-                    Debug.Log("SetStamp");
-                    _startPointerPosition = Camera.main.ScreenToWorldPoint(mousePlayer.position);
+                Debug.Log("SetStamp");
+                _startPointerPosition = Camera.main.ScreenToWorldPoint(mousePlayer.position);
 
-                    SetStamp();
-                }
+                SetStamp();
             }
             if (mousePlayer.phase == TouchPhase.Moved)
             {

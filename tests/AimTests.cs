@@ -33,13 +33,16 @@ public class AimTests : GameTest
     public void OneFingerAimsFromWhereItTouchedAndDashesWhenLifted()
     {
         Load("Level1", 5.1f);
-        Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540), deltaPosition = new Vector2(1, 0) } };
-        Engine.Frame(1 / 60f);
-        Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(852, 540), deltaPosition = new Vector2(1, 0) } };
-        Engine.Frame(1 / 60f);
-        Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(852, 540) } };
-        Engine.Frame(1 / 60f);
-        Input.touches = new Touch[0];
+        for (int tap = 0; tap < 2; tap++) // the second during the dash, which it leaves alone
+        {
+            Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540) } };
+            Engine.Frame(1 / 60f);
+            Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(852 - 108 * tap, 540), deltaPosition = new Vector2(-108 - 108 * tap, 0) } };
+            Engine.Frame(1 / 60f);
+            Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(852 - 108 * tap, 540) } };
+            Engine.Frame(1 / 60f);
+            Input.touches = new Touch[0];
+        }
         Engine.Run(0.5f);
         Near(new Vector3(-2, -2, 0), Player.position);
     }
