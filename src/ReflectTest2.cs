@@ -33,9 +33,8 @@ public class ReflectTest2 : MonoBehaviour
 
         if (Input.GetKey(KeyCode.Space) && !isMoving)
         {
-            // The stamp is set just before newStamp is read, so dist is always 0 and maxDist never
-            // grows here.
-            stamp = Time.unscaledTime;
+            // The stamp is set when Space goes down, so dist is how long it has been held.
+            if (Input.GetKeyDown(KeyCode.Space)) stamp = Time.unscaledTime;
             float newStamp = Time.unscaledTime;
             float dist = newStamp - stamp;
 
@@ -64,7 +63,7 @@ public class ReflectTest2 : MonoBehaviour
             float ligneLength = this.dist;
             for (RaycastHit2D hit; (ligneLength > 0 && (hit = Physics2D.CircleCast(from, radius, dir, ligneLength, lm)).collider != null);)
             {
-                points.Add(useCentroids || Input.GetKey(KeyCode.Space) ? hit.centroid : hit.point);
+                points.Add(useCentroids || Input.GetKeyDown(KeyCode.Space) ? hit.centroid : hit.point);
                 dir = Vector2.Reflect(dir, hit.normal);
 
                 ligneLength -= ((Vector2)from - hit.centroid).magnitude;

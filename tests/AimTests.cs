@@ -62,6 +62,7 @@ public class AimTests : GameTest
 
         Engine.Frame(1 / 60f);
         Assert.True(aim.dist > charge);
+        Assert.True(aim.maxDist > 10); // the charge grows with the time Space is held
         Input.SetKey(KeyCode.Space, false);
         Engine.Frame(1 / 60f);
         Assert.Equal(0, aim.dist);
