@@ -23,7 +23,8 @@ public class AdaptativeResolution : MonoBehaviour
         // Width is preserved: with width 10 and aspect 0.5 the size becomes 20.
         Camera.main.orthographicSize = defaultWidth / Camera.main.aspect;
         // centerPosition scales a vertical offset equal to the difference between the startup
-        // half-height and the current half-width; 0 keeps the camera's startup y at 0.
-        Camera.main.transform.position = new Vector3(CameraPosition.x, centerPosition * (defaultHeight - (Camera.main.orthographicSize * Camera.main.aspect)), CameraPosition.z);
+        // half-height and the current one: 1 keeps the top edge in place, -1 the bottom, 0 the
+        // centre.
+        Camera.main.transform.position = new Vector3(CameraPosition.x, CameraPosition.y + centerPosition * (defaultHeight - Camera.main.orthographicSize), CameraPosition.z);
     }
 }
