@@ -134,7 +134,8 @@ public class Reflect : MonoBehaviour
 
             }
 
-            if (mousePlayer.phase == TouchPhase.Ended)
+            // A tap with no drag has no path, and a dash along it would end at the origin.
+            if (mousePlayer.phase == TouchPhase.Ended && points.Count > 0)
             {
                 StartCoroutine(Movement());
             }

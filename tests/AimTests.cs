@@ -33,6 +33,13 @@ public class AimTests : GameTest
     public void OneFingerAimsFromWhereItTouchedAndDashesWhenLifted()
     {
         Load("Level1", 5.1f);
+        Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540) } };
+        Engine.Frame(1 / 60f);
+        Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(960, 540) } };
+        Engine.Frame(1 / 60f);
+        Input.touches = new Touch[0];
+        Engine.Run(0.1f);
+        Near(new Vector3(-3, -2, 0), Player.position); // a tap with no drag aims at nothing
         for (int tap = 0; tap < 2; tap++) // the second during the dash, which it leaves alone
         {
             Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540) } };
