@@ -33,21 +33,16 @@ public class AimTests : GameTest
     public void OneFingerAimsFromWhereItTouchedAndDashesWhenLifted()
     {
         Load("Level1", 5.1f);
-        Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540) } };
-        Engine.Frame(1 / 60f);
-        Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(960, 540) } };
-        Engine.Frame(1 / 60f);
+        Finger(TouchPhase.Began, 960);
+        Finger(TouchPhase.Ended, 960);
         Input.touches = new Touch[0];
         Engine.Run(0.1f);
         Near(new Vector3(-3, -2, 0), Player.position); // a tap with no drag aims at nothing
         for (int tap = 0; tap < 2; tap++) // the second during the dash, which it leaves alone
         {
-            Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(960, 540) } };
-            Engine.Frame(1 / 60f);
-            Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(852 - 108 * tap, 540), deltaPosition = new Vector2(-108 - 108 * tap, 0) } };
-            Engine.Frame(1 / 60f);
-            Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(852 - 108 * tap, 540) } };
-            Engine.Frame(1 / 60f);
+            Finger(TouchPhase.Began, 960);
+            Finger(TouchPhase.Moved, 852 - 108 * tap, -108 - 108 * tap);
+            Finger(TouchPhase.Ended, 852 - 108 * tap);
             Input.touches = new Touch[0];
         }
         Engine.Run(0.5f);
@@ -76,6 +71,13 @@ public class AimTests : GameTest
         Engine.Run(Length(aim.points) / aim._unitsPerSecond + 0.2f);
         Near(aim.points.Last(), Player.position);
         Assert.False(aim.isMoving);
+    }
+
+    // One finger at pixel (x, 540) for a frame, moved by delta since the last frame.
+    static void Finger(TouchPhase phase, float x, float delta = 0)
+    {
+        Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 540), deltaPosition = new Vector2(delta, 0) } };
+        Engine.Frame(1 / 60f);
     }
 
     static float Length(List<Vector3> points) => Enumerable.Range(1, points.Count - 1).Sum(i => Vector3.Distance(points[i - 1], points[i]));
