@@ -4,7 +4,7 @@ using UnityEngine;
               
 
 /// <summary>
-/// A counter label; enabled instances sit in a static set so that ouais can find them by tag.
+/// A counter label; enabled instances sit in a static set so that FindWithTag can find them by tag.
 /// </summary>
 public class CollectibleCount : MonoBehaviour
 {
@@ -32,7 +32,7 @@ public class CollectibleCount : MonoBehaviour
     /// Returns the first enabled counter with this tag, or null; HashSet order is unspecified if
     /// several share a tag.
     /// </summary>
-    public static CollectibleCount ouais(string tagName)
+    public static CollectibleCount FindWithTag(string tagName)
     {
         foreach (CollectibleCount item in collectibleCount)
         {

@@ -15,7 +15,7 @@ public class CollectiblesController : MonoBehaviour
         sceneCollectible.Clear();
         foreach (string levelTag in levelTags)
         {
-            CollectibleCount levelCount = CollectibleCount.ouais(levelTag);
+            CollectibleCount levelCount = CollectibleCount.FindWithTag(levelTag);
             if (levelCount != null)
                 sceneCollectible.Add(levelCount.gameObject);
         }

@@ -34,7 +34,7 @@ public class MenuTests : GameTest
 
         Load("Level1", 0.1f);
         Assert.False(counter);
-        Assert.Equal(0, CollectibleCount.ouais("Collectibles1").count);
+        Assert.Equal(0, CollectibleCount.FindWithTag("Collectibles1").count);
     }
 
     [Fact]
