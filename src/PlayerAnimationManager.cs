@@ -54,7 +54,7 @@ public class PlayerAnimationManager : MonoBehaviour
         {
             PlayerFade();
         }
-        else if (_isAppear == false && isFristSpawn == false) 
+        else if (_isAppear == false && isFirstSpawn == false) 
         {
             PlayerFade();
             // This branch repeats every frame while _isAppear is false, so Respawn is started
@@ -62,7 +62,7 @@ public class PlayerAnimationManager : MonoBehaviour
             if (!isRespawning) StartCoroutine(Respawn());
         }
     }
-    bool isFristSpawn = true;
+    bool isFirstSpawn = true;
     bool isRespawning;
     public void PlayerAppear()
     {
@@ -155,7 +155,7 @@ public class PlayerAnimationManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first spawn waits 5 s in total. It sets isFristSpawn last so that Update does not take
+    /// The first spawn waits 5 s in total. It sets isFirstSpawn last so that Update does not take
     /// the respawn branch before then.
     /// </summary>
     IEnumerator WaitForSpawn()
@@ -168,7 +168,7 @@ public class PlayerAnimationManager : MonoBehaviour
 
         gameObject.GetComponent<Reflect>().enabled = true;
         _isAppear = true;
-        isFristSpawn = false;
+        isFirstSpawn = false;
     }
 
     public void LaunchReturnToMenu() 
