@@ -57,7 +57,6 @@ public class Reflect : MonoBehaviour
 
     public void MousePlayer()
     {
-        Vector3 mousePlayer = Input.mousePosition;
         _playerIn.transform.Rotate(0, 0, -1, Space.Self);
 
         if (!isMoving)
@@ -82,7 +81,7 @@ public class Reflect : MonoBehaviour
 
                 // Pointer-to-player offset. Its length is the requested path length, which
                 // SetDirection caps at maxDistance.
-                _direction = _startPointerPosition - Camera.main.ScreenToWorldPoint(mousePlayer);
+                _direction = _startPointerPosition - Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
                 SetLineFadeValue(1f);
                 SetDirection();
@@ -115,27 +114,27 @@ public class Reflect : MonoBehaviour
     {
         if (Input.touchCount > 0 && Input.touchCount < 2 && !isMoving)
         {
-            Touch mousePlayer = Input.GetTouch(0);
+            Touch touch = Input.GetTouch(0);
 
-            if (mousePlayer.phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Began)
             {
                 Debug.Log("SetStamp");
-                _startPointerPosition = Camera.main.ScreenToWorldPoint(mousePlayer.position);
+                _startPointerPosition = Camera.main.ScreenToWorldPoint(touch.position);
 
                 SetStamp();
             }
-            if (mousePlayer.phase == TouchPhase.Moved)
+            if (touch.phase == TouchPhase.Moved)
             {
-                if (mousePlayer.deltaPosition.magnitude > 0.8f)
+                if (touch.deltaPosition.magnitude > 0.8f)
                 {
-                    _direction = _startPointerPosition - Camera.main.ScreenToWorldPoint(mousePlayer.position);
+                    _direction = _startPointerPosition - Camera.main.ScreenToWorldPoint(touch.position);
                     SetDirection();
                 }
 
             }
 
             // A tap with no drag has no path, and a dash along it would end at the origin.
-            if (mousePlayer.phase == TouchPhase.Ended && points.Count > 0)
+            if (touch.phase == TouchPhase.Ended && points.Count > 0)
             {
                 StartCoroutine(Movement());
             }
