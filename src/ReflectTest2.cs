@@ -33,12 +33,11 @@ public class ReflectTest2 : MonoBehaviour
 
         if (Input.GetKey(KeyCode.Space) && !isMoving)
         {
-            // The stamp is set when Space goes down, so dist is how long it has been held.
+            // The stamp is set when Space goes down, so heldTime is how long it has been held.
             if (Input.GetKeyDown(KeyCode.Space)) stamp = Time.unscaledTime;
-            float newStamp = Time.unscaledTime;
-            float dist = newStamp - stamp;
+            float heldTime = Time.unscaledTime - stamp;
 
-            maxDist += dist * _unitsPerSecond;
+            maxDist += heldTime * _unitsPerSecond;
 
             // this.dist keeps growing on every frame that Space is held, scaled by the player's
             // distance from the world origin.
@@ -49,9 +48,8 @@ public class ReflectTest2 : MonoBehaviour
                 return;
             }
 
-            Camera mainCam = Camera.main;
             Vector3 from = transform.position;
-            Vector3 to = mainCam.ScreenToWorldPoint(Input.mousePosition); to.z = 0;
+            Vector3 to = Camera.main.ScreenToWorldPoint(Input.mousePosition); to.z = 0;
             Vector3 dir = (to - transform.position).normalized;
 
 
