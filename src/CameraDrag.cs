@@ -40,8 +40,7 @@ public class CameraDrag : MonoBehaviour
                 //Si on est pas en train de jouer alors on joue
                 if (!_dragoAudio.isPlaying)
                 {
-                    float pitch = UnityEngine.Random.Range(0.9f, 1.1f);
-                    _dragoAudio.pitch = pitch;
+                    _dragoAudio.pitch = UnityEngine.Random.Range(0.9f, 1.1f);
                     _dragoAudio.Play();
                 }
                 pos = _lastPosition - dragPos * dragSpeed;
