@@ -36,10 +36,10 @@ public class MusicController : MonoBehaviour
 
     }
     int waitingState = -1;
-    System.Collections.IEnumerator WaitForIncr(int value)
+    System.Collections.IEnumerator WaitForIncr(int seconds)
     {
         int state = waitingState = fadeState;
-        yield return new WaitForSeconds(value);
+        yield return new WaitForSeconds(seconds);
         if (fadeState == state) fadeState++;
     }
 }
