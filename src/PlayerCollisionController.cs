@@ -46,9 +46,8 @@ public class PlayerCollisionController : MonoBehaviour
                 if (!_destructibles.Contains(thisDest))
                 {
                     // The check at 2 is made before the check at 1. A wall at 2 goes to 1 here,
-                    // and if the 1 branch that follows is still satisfied it loses another life in
-                    // the same frame. Whether that happens depends on what Cooldown does to
-                    // _vunerability.
+                    // and Cooldown makes it invulnerable at once, so the 1 branch that follows
+                    // does not take its last life in the same frame.
                     if (thisDest._life == 2 && thisDest._vunerability == true)
                     {
                         StartCoroutine(thisDest.Cooldown());

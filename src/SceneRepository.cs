@@ -31,7 +31,7 @@ public class SceneRepository : MonoBehaviour
         _selectAudio.Play();
         _launchAudio.Play();
 
-        // The shown code does not explain the value 2. Its meaning depends on MusicController.
+        // State 2 is MusicController's fade-out.
         musicController.fadeState = 2;
 
         yield return new WaitForSeconds(transitionTime);
